@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShopListItem : MonoBehaviour
+{
+	public UIButton[] ShopButtonList;
+
+}
