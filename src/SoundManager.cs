@@ -8,6 +8,7 @@ public class SoundManager : MonoBehaviour {
 		BGM,
 		NUM,
 	}
+	public enum BGM { FEVER, HOME, }
 	
 	
 	public GameObject g_BGMFever;	

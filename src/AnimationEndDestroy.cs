@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AnimationEndDestroy : MonoBehaviour
+{
+	private void Update()
+	{
+		if (!gameObject.animation.isPlaying)
+		{
+			Destroy(gameObject);
+		}
+	}
+}

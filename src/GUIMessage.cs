@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GUIMessage
+{
+	public MESSAGETYPE MessageId;
+	public int AttributeId;
+}
