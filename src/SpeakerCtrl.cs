@@ -21,12 +21,12 @@ public class SpeakerCtrl : MonoBehaviour
 		}
 	}
 
-	//　買ったスピーカーの位置から煙
+	//　出ているスピーカーの位置から煙
 	public void SetSmoke()
 	{
 		for( int i = 0; i < PurchasedItemState.MAX_SPEAKER; i++ )
 		{
-			if( IsBought( i ) )
+			if( transform.GetChild( i ).gameObject.active )
 			{
 				p_Smoke.transform.position = transform.GetChild( i ).position;
 				p_Smoke.particleEmitter.Emit();

@@ -103,9 +103,9 @@ public static partial class Scene
 	}
 
 	// A coin: a body tagged with its kind, and a child collider tagged childCollider.
-	static GameObject Coin(string name, string tag, GameObject parent = null)
+	static GameObject Coin(string name, string tag, bool prefab = true)
 	{
-		GameObject p = parent == null ? PlayerLoop.Prefab(name) : Make(name, parent);
+		GameObject p = prefab ? PlayerLoop.Prefab(name) : Make(name, null);
 		p.tag = tag;
 		Add<Rigidbody>(p);
 		GameObject c = Make("collider", p);
@@ -212,7 +212,7 @@ public static partial class Scene
 		// Special coins on the board as the scene places them.
 		string[] special = { "coinBlue", "coinRed", "coinBox", "coinFever" };
 		float[,] at = { { -1, 1.8f }, { 1, 1.8f }, { 0, -0.3f }, { 0, 4.2f } };
-		for (int i = 0; i < special.Length; i++) Coin(special[i], special[i], null).transform.position = new Vector3(at[i, 0], 1, at[i, 1]);
+		for (int i = 0; i < special.Length; i++) Coin(special[i], special[i], false).transform.position = new Vector3(at[i, 0], 1, at[i, 1]);
 
 		RemoverOK hole = Add<RemoverOK>(Make("RemoverOK", null, 0, -1.5f, -5.6f));
 		Box(hole.gameObject, 6, 1, 1.2f, true);
@@ -221,7 +221,10 @@ public static partial class Scene
 		hole.actionCoinCenter4 = SoundPrefab("ActionCoinCenter4").transform;
 		hole.lvUpImage = Flash("LevelUp", 2.0f).transform;
 		Box(Add<Remover>(Make("Remover", null, 0, -4, -5.6f)).gameObject, 12, 1, 3, true);
-		Box(Add<RemoverStage>(Make("RemoverStage", null, 0, 0, 9)).gameObject, 12, 2, 6, true);
+		RemoverStage stage = Add<RemoverStage>(Make("RemoverStage", null, 0, 0, 9));
+		Box(stage.gameObject, 12, 2, 6, true);
+		stage.particlEnd = Flash("ParticleEnd", 1.0f);
+		Add<ParticleEmitter>(stage.particlEnd);
 		Box(Add<RemoverWall>(Make("RemoverWall", null, 0, -6, 9)).gameObject, 14, 2, 8, true);
 
 		ProductionManager production = Add<ProductionManager>(Make("ProductionManager", null));
