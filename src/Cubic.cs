@@ -39,7 +39,6 @@ public static class Easing
 		public static float EaseOut(float t, float b, float c, float d)
 		{
 			t /= d;
-			t--;
 			return (-c * t * (t - 2) + b);
 		}
 		
@@ -51,7 +50,7 @@ public static class Easing
 				return (c / 2 * t * t + b);
 			}
 			t--;
-			return (c / 2 * (t * (t - 2) - 1) + b);
+			return (-c / 2 * (t * (t - 2) - 1) + b);
 		}
 	}
 	
