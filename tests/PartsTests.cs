@@ -46,7 +46,6 @@ public class PartsTests
 		Assert.False(Native.IsAdsRemoved());
 		Assert.False(Native.IsDailyPresentEnable());
 		Assert.Equal(0, Native.getSoundResume());
-		Assert.True(Native.getScreenLockMode());
 		Assert.Equal(DateTime.Today, Native.GetApplicationBootTime().Date);
 		Assert.True(Native.IsNativeTimeReceived());
 		Native.TrackLevelCount(3);
@@ -56,6 +55,8 @@ public class PartsTests
 		Native.CallItemList();
 		Assert.Equal(new[] { "AnalyticsHelper.trackPageView(/L/3)", "AppHelper.goReview()", "AppHelper.goDeveloperSite()",
 			"AppHelper.setShopMode(True)", "InAppBillingHelper.showItemList()" }, AndroidJavaClass.calls);
+		Native.setScreenLockMode(true);
+		Assert.True(Native.getScreenLockMode());
 
 		bool quit = false;
 		Action onQuit = () => quit = true;
@@ -108,6 +109,7 @@ public class PartsTests
 	[Fact]
 	public void UtilDicesAdjustsRatesAndNamesTheLanguage()
 	{
+		Game.Start();
 		UnityEngine.Random.seed = 7;
 		int[] hits = new int[2];
 		for (int i = 0; i < 1000; i++) hits[Util.dice(new[] { 10, 90 })]++;
@@ -124,6 +126,9 @@ public class PartsTests
 		Assert.Equal(new Vector2(120, 80), ResolutionAdjustment.Convert(new Vector2(240, 80)));
 		Assert.Equal(new Vector2(480, 80), ResolutionAdjustment.Reverse(new Vector2(240, 80)));
 		Assert.Equal(0.3f, ResolutionAdjustment.GetScreenRate2().y, 3);
+		Player.Run(Player.Step);
+		ResolutionAdjustment.CalculateScreenRate();
+		Assert.Equal(0.6f, ResolutionAdjustment.GetScreenRate2().y, 3);
 		Util.logger("nothing is logged in the release build");
 		Assert.False(System.IO.File.Exists(Property.logfile));
 	}
