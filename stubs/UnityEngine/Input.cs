@@ -55,9 +55,7 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && clicked; }
-		public static bool GetButton(string buttonName) { return GetButtonDown(buttonName); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && clicked; }
-		public static bool GetMouseButton(int button) { return GetMouseButtonDown(button); }
 		public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == keyDown; }
 
 		/// <summary>The host: a click at a screen point, for the next frame.</summary>

@@ -261,7 +261,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 	}
 
 	public class Component : Object
@@ -286,7 +285,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Light light { get { return gameObject.light; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
-		public Collider collider { get { return gameObject.collider; } }
 	}
 
 	public class Behaviour : Component
@@ -307,8 +305,6 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-
-		public void StopAllCoroutines() { PlayerLoop.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class YieldInstruction { }

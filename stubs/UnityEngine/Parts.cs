@@ -48,8 +48,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
@@ -124,7 +122,6 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit;
 		public int particleCount;
 		public void Emit() { Emit(1); }
 		public void Emit(int count) { particleCount += count; }
@@ -153,7 +150,6 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public float spotAngle = 30.0f;
-		public float intensity = 1.0f;
 	}
 
 	public static class RenderSettings
@@ -170,14 +166,11 @@ namespace UnityEngine
 		}
 	}
 
-	// The device: a vibration is counted and shown.
+	// The device: a vibration is shown.
 	public static class Handheld
 	{
-		public static int vibrations;
-
 		public static void Vibrate()
 		{
-			vibrations++;
 			Console.WriteLine("(the phone vibrates)");
 		}
 	}
