@@ -68,7 +68,7 @@ public static class Player
 		foreach (T control in Scene.All<T>())
 		{
 			string own = control.gameObject.name;
-			if (!control.gameObject.active || (own != name && own != name + "(Clone)")) continue;
+			if (own != name && own != name + "(Clone)") continue;
 			AutoSpriteControlBase c = control as AutoSpriteControlBase;
 			if (data == null || (c != null && c.Data != null && c.Data.ToString() == data)) yield return control;
 		}
