@@ -204,7 +204,7 @@ public class MenuTests
 		Assert.True(Game.RunUntil(() => Scene.gui.EndingMessage.active, 4));
 		Assert.True(GameObject.Find("Kuma").animation.IsPlaying("Dance01"));
 		Player.Run(3);
-		Assert.Contains(Scene.All<Rigidbody>(), b => b.name.StartsWith("sweets") || b.tag.StartsWith("coin"));
+		Assert.Contains(Scene.All<Rigidbody>(), b => b.transform.position.z > 6 && b.name != "Kuma");
 		Assert.NotNull(GameObject.Find("BGMFever(Clone)"));
 
 		Player.Press("EndingMessage", null);

@@ -37,10 +37,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			Component c = original as Component;
-			GameObject go = c != null ? c.gameObject : original as GameObject;
-			if (go == null) return (Object)original.MemberwiseClone();
-			Transform t = go.transform;
+			Transform t = original is Component ? ((Component)original).transform : ((GameObject)original).transform;
 			return Instantiate(original, t.position, t.rotation);
 		}
 
