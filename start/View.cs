@@ -41,7 +41,12 @@ public class View
 		watched.Add(() => Shown(g.PrizeDetailPanel, () => "panel: sweet  " + g.PrizeDetailName.Text + ": " + g.PrizeDetailDescription.Text
 			+ " (" + GameObject.Find("Explain").GetComponent<SpriteText>().Text + ")"));
 		watched.Add(() => "music: " + (GameObject.Find("BGMFever(Clone)") != null ? "fever" : GameObject.Find("BGMTuiDawn(Clone)") != null ? "home" : "none"));
-		watched.Add(() => "bear: " + Scene.kuma.getState());
+		watched.Add(() => "bear: " + Scene.kuma.getState() + (GameObject.Find("Love") != null ? " (in love)" : string.Empty));
+		watched.Add(() =>
+		{
+			string on = string.Join(" ", Scene.All<Animation>().Where(a => a.name.StartsWith("Speaker")).Select(a => a.name));
+			return "speakers: " + (on.Length > 0 ? on : "none");
+		});
 		watched.Add(() => "walls: " + (GameObject.Find("WallLeft").transform.localPosition.y > -1 ? "up" : "down"));
 		watched.Add(() => "bear camera: " + (GameObject.Find("KumaCameraCtrl").GetComponent<KumaCameraCtrl>().IsMain() ? "on" : "off"));
 		watched.Add(() => "spot light: " + (GameObject.Find("SpotLight(Clone)").light.enabled ? "on" : "off"));
