@@ -239,8 +239,6 @@ namespace UnityEngine
 			foreach (Transform child in transform.children) child.gameObject.Collect(found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())

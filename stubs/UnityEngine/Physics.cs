@@ -44,8 +44,8 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		/// <summary>The pace at which the pusher carries resting bodies (set by the host).</summary>
-		public static Vector3 pushVelocity = new Vector3(0, 0, -0.5f);
+		// The pace at which the pusher carries resting bodies toward the front.
+		static readonly Vector3 pushVelocity = new Vector3(0, 0, -0.5f);
 		static readonly HashSet<long> inside = new HashSet<long>();
 
 		internal static void Reset()
