@@ -177,7 +177,7 @@ public class KumaActionManager : MonoBehaviour
 
 	public void FinishFeverMode()
 	{
-		if( m_State == State.Dancing && m_Fever )
+		if( m_State == State.Dancing )
 		{
 			StartNormalMode();
 		}
@@ -246,7 +246,7 @@ public class KumaActionManager : MonoBehaviour
 		m_DanceClip = ( (DanceActions)( m_DanceList[m_DanceNo] + 1 ) ).ToString();
 		p_Kuma.animation.Play( m_DanceClip );
 		//　裏モード中は保存された速度で踊る
-		p_Kuma.animation[m_DanceClip].speed = LvState.getUraModeEnable() ? PlayerPrefs.GetFloat( "URA_DANCE_SPEED", 1.0f ) : 1.0f;
+		p_Kuma.animation[m_DanceClip].speed = LvState.getUraModeEnable() ? PlayerPrefs.GetFloat( "URA_DANCE_SPEED", ParameterEditor.getUraModeDanceSpeed()[0] ) : 1.0f;
 	}
 
 	//　元の位置に戻す

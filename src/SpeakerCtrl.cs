@@ -21,16 +21,13 @@ public class SpeakerCtrl : MonoBehaviour
 		}
 	}
 
-	//　出ているスピーカーの位置から煙
+	//　スピーカーの位置から煙
 	public void SetSmoke()
 	{
 		for( int i = 0; i < PurchasedItemState.MAX_SPEAKER; i++ )
 		{
-			if( transform.GetChild( i ).gameObject.active )
-			{
-				p_Smoke.transform.position = transform.GetChild( i ).position;
-				p_Smoke.particleEmitter.Emit();
-			}
+			p_Smoke.transform.position = transform.GetChild( i ).position;
+			p_Smoke.particleEmitter.Emit();
 		}
 	}
 

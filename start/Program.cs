@@ -27,7 +27,9 @@ public static class Program
 			string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) continue;
 			if (w[0] == "quit") break;
-			if (!Do(w)) Console.WriteLine(Usage);
+			bool done;
+			try { done = Do(w); } catch (FormatException) { done = false; }
+			if (!done) Console.WriteLine(Usage);
 			view.Hud();
 		}
 		PlayerPrefs.Save();
@@ -42,7 +44,10 @@ public static class Program
 		{
 		case "tap3": Player.Tap(F(w[1]), F(w[2])); return true;
 		case "wait2": Player.Run(F(w[1])); return true;
-		case "key2": Player.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return true;
+		case "key2":
+			KeyCode key;
+			if (!Enum.TryParse(w[1], out key)) return false;
+			Player.Key(key); return true;
 		case "drag5": Player.Drag(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4]))); return true;
 		case "pinch3": Player.Pinch(F(w[1]), F(w[2])); return true;
 		case "slide3":

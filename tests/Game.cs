@@ -1,6 +1,7 @@
 // Test helper: starts the game through the start's own scene, with fresh saved prefs, one test at a time.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,6 +12,13 @@ public static class Game
 {
 	/// <summary>Names of the messages, panels and pictures that showed since the start.</summary>
 	public static readonly HashSet<string> shown = new HashSet<string>();
+
+	/// <summary>The tests expect the game in English, whatever the machine's language.</summary>
+	static Game()
+	{
+		Application.systemLanguage = SystemLanguage.English;
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+	}
 
 	public static void Start(Action seed = null)
 	{
@@ -78,6 +86,13 @@ public static class Game
 	public static Spawner spawner { get { return GameObject.Find("Spawner").GetComponent<Spawner>(); } }
 
 	public static cMainGameState main { get { return GameStateManager.getInstance().m_MainGameState; } }
+
+	/// <summary>The seconds left in a "m:ss" countdown.</summary>
+	public static int Seconds(string countdown)
+	{
+		string[] parts = countdown.Split(':');
+		return int.Parse(parts[0]) * 60 + int.Parse(parts[1]);
+	}
 
 	public static bool Calls(string call) { return AndroidJavaClass.calls.Contains(call); }
 }

@@ -63,8 +63,8 @@ public class MenuTests
 
 		Player.Tap(10, 10);
 		Assert.False(Scene.gui.DanceName.active);
-		Assert.True(Game.RunUntil(() => !GameStateManager.getInstance().IsPreview(), 2));
 		Assert.Equal(KumaActionManager.State.Normal, Scene.kuma.getState());
+		Assert.True(Game.RunUntil(() => !GameStateManager.getInstance().IsPreview(), 2));
 		Assert.True(Vector3.Distance(GameObject.Find("GameCamera").transform.position, Camera.main.transform.position) < 0.01f);
 		Assert.True(Scene.gui.FacePanel.active);
 	}
@@ -205,6 +205,7 @@ public class MenuTests
 		Assert.True(GameObject.Find("Kuma").animation.IsPlaying("Dance01"));
 		Player.Run(3);
 		Assert.Contains(Scene.All<Rigidbody>(), b => b.transform.position.z > 6 && b.name != "Kuma");
+		Assert.Equal(8, GameObject.Find("Smoke").particleEmitter.particleCount);
 		Assert.NotNull(GameObject.Find("BGMFever(Clone)"));
 
 		Player.Press("EndingMessage", null);
@@ -232,12 +233,19 @@ public class MenuTests
 		UraModeStatus ura = Scene.gui.MenuScrollList.GetComponentInChildren<UraModeStatus>();
 		Assert.Equal(1, ura.stars.Count(s => s.StateName == "On"));
 		Assert.Equal("Lv 1", Scene.gui.mUraDanceLvText.Text);
-		Assert.True(Player.Slide("UraSlider", 1.0f));
-		Assert.Equal(1.1f, PlayerPrefs.GetFloat("URA_DANCE_SPEED"), 3);
-		Assert.Equal("x1.10", ura.text.Text);
+		Player.Press("DanceItemButton", "0");
+		Assert.True(Game.RunUntil(() => Scene.gui.DanceName.active, 2));
+		Assert.Equal(ParameterEditor.getUraModeDanceSpeed()[0], GameObject.Find("Kuma").animation["Dance01"].speed, 3);
+		Player.Tap(10, 10);
+		Assert.True(Game.RunUntil(() => !GameStateManager.getInstance().IsPreview(), 2));
+
+		Player.Press("CollectionButton", null);
+		Assert.True(Player.Slide("UraSlider", 0.025f));
+		Assert.Equal(1.05f, PlayerPrefs.GetFloat("URA_DANCE_SPEED"), 3);
+		Assert.Equal("x1.05", ura.text.Text);
 		Player.Press("DanceItemButton", "0");
 		Assert.True(Game.RunUntil(() => Scene.kuma.getState() == KumaActionManager.State.Dancing, 1));
-		Assert.Equal(1.1f, GameObject.Find("Kuma").animation["Dance01"].speed, 3);
+		Assert.Equal(1.05f, GameObject.Find("Kuma").animation["Dance01"].speed, 3);
 	}
 
 	[Fact]

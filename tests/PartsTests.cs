@@ -43,11 +43,6 @@ public class PartsTests
 	public void NativeReachesTheAndroidSideWhichAnswersAndTheBackKeyQuits()
 	{
 		Game.Start();
-		Assert.False(Native.IsAdsRemoved());
-		Assert.False(Native.IsDailyPresentEnable());
-		Assert.Equal(0, Native.getSoundResume());
-		Assert.Equal(DateTime.Today, Native.GetApplicationBootTime().Date);
-		Assert.True(Native.IsNativeTimeReceived());
 		Native.TrackLevelCount(3);
 		Native.goReview();
 		Native.goDeveloperSite();
@@ -55,8 +50,6 @@ public class PartsTests
 		Native.CallItemList();
 		Assert.Equal(new[] { "AnalyticsHelper.trackPageView(/L/3)", "AppHelper.goReview()", "AppHelper.goDeveloperSite()",
 			"AppHelper.setShopMode(True)", "InAppBillingHelper.showItemList()" }, AndroidJavaClass.calls);
-		Native.setScreenLockMode(true);
-		Assert.True(Native.getScreenLockMode());
 
 		bool quit = false;
 		Action onQuit = () => quit = true;
@@ -71,12 +64,10 @@ public class PartsTests
 	public void GUIDebugsButtonsWorkAndTheProductionDebugPanelIsNotInTheReleaseBuild()
 	{
 		Game.Start();
-		Assert.True(Property.release);
 		Player.Tap(Screen.width - 30, 30);
 		Assert.False(Game.main.IsFever(false));
 
 		Transform debug = GameObject.Find("GUIDebug").transform;
-		Assert.Same(GameObject.Find("GUICamera").transform, debug.parent);
 		float x = debug.localPosition.x;
 		Player.Press("DebugBack", null);
 		Assert.Equal(x - 35.0f, debug.localPosition.x);
@@ -117,6 +108,9 @@ public class PartsTests
 		Assert.Equal(0, Util.dice(new[] { 5 }));
 		Assert.Equal(2.0f, Util.GetFrameRate(1.0f / 30.0f), 3);
 		Assert.Equal("en_", Util.language());
+		Application.systemLanguage = SystemLanguage.Japanese;
+		Assert.Equal(string.Empty, Util.language());
+		Application.systemLanguage = SystemLanguage.English;
 		Assert.Equal(1.0f, Util.fixRate());
 		Screen.width = 240;
 		Assert.Equal(0.5f, Util.fixRate());

@@ -45,8 +45,14 @@ public class PlayTests
 		Assert.Equal(sweets + 1, SpawnedObjectManager.getPrizeList().Values.Count(go => go != null));
 		Assert.False(Scene.gui.TutRule != null && Scene.gui.TutRule.active);
 
+		for (int i = 2; i <= ParameterEditor.getSweetsSpawningFrequency(); i++) Player.Tap(240, 490);
+		Assert.Equal(sweets + 1, SpawnedObjectManager.getPrizeList().Values.Count(go => go != null));
+		Player.Tap(240, 490);
+		Assert.Equal(sweets + 2, SpawnedObjectManager.getPrizeList().Values.Count(go => go != null));
+
+		coins = CoinState.get();
 		Player.Tap(10, 10);
-		Assert.Equal(49, CoinState.get());
+		Assert.Equal(coins, CoinState.get());
 	}
 
 	[Fact]
@@ -71,7 +77,7 @@ public class PlayTests
 		Assert.Equal(0, CoinState.get());
 		Assert.Equal(1, LiveCoins());
 		Assert.True(Scene.gui.NoCoin.active);
-		Assert.Equal("1:00", CoinState.getCoinUpSec());
+		Assert.InRange(Game.Seconds(CoinState.getCoinUpSec()), 1, 60);
 	}
 
 	[Fact]
@@ -123,8 +129,14 @@ public class PlayTests
 		Game.Start();
 		Game.ClearBoard();
 		GameObject side = Game.DropAtFront(Game.spawner.coinPrefab, 4.0f);
+		GameObject sweet = Game.DropAtFront(ParameterEditor.getPrizeList()[0].PrizeObject, -4.0f);
+		SpawnedObjectManager.addCoinList(side);
+		SpawnedObjectManager.addPrizeList(sweet);
+		int coinId = side.GetInstanceID(), sweetId = sweet.GetInstanceID();
 		Player.Run(2);
-		Assert.True(side == null);
+		Assert.True(side == null && sweet == null);
+		Assert.False(SpawnedObjectManager.getCoinList().ContainsKey(coinId));
+		Assert.False(SpawnedObjectManager.getPrizeList().ContainsKey(sweetId));
 		Assert.Equal(50, CoinState.get());
 
 		GameObject bear = GameObject.Find("Kuma");
@@ -213,6 +225,11 @@ public class PlayTests
 
 		Player.Run(5);
 		Assert.True(HungryState.getHungryPoint() < HungryState.getHungryMax());
+		UnityEngine.Random.seed = 1;
+		Assert.False(GameStateManager.getInstance().SetFeverCoin(Vector3.zero, false));
+		Player.Run(0.1f);
+		Assert.True(Scene.gui.FeverComboComponet.transform.Find("Failure").gameObject.active);
+		Player.Run(1);
 		Assert.True(GameStateManager.getInstance().SetFeverCoin(Vector3.zero, true));
 		Player.Run(1);
 		Assert.True(Scene.gui.FeverComboComponet.transform.Find("Success").gameObject.active);

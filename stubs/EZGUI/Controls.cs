@@ -11,11 +11,7 @@ public struct POINTER_INFO
 {
 	public enum INPUT_EVENT
 	{
-		NO_CHANGE,
-		PRESS,
-		RELEASE,
-		TAP,
-		MOVE
+		TAP
 	}
 
 	public INPUT_EVENT evt;

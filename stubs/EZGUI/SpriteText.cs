@@ -5,9 +5,7 @@ public class SpriteText : MonoBehaviour
 {
 	public enum Alignment_Type
 	{
-		Left,
-		Center,
-		Right
+		Center
 	}
 
 	public string text = string.Empty;
@@ -26,13 +24,11 @@ public class SpriteText : MonoBehaviour
 
 	public Color Color
 	{
-		get { return color; }
 		set { SetColor(value); }
 	}
 
 	public float CharacterSpacing
 	{
-		get { return characterSpacing; }
 		set { characterSpacing = value; }
 	}
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public class AnimationClip : Object
 	{
@@ -71,12 +71,6 @@ namespace UnityEngine
 			foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; }
 		}
 
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			if (s != null) { s.enabled = false; s.time = 0; }
-		}
-
 		public bool IsPlaying(string name)
 		{
 			AnimationState s = this[name];
@@ -98,7 +92,7 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				if (s.wrapMode != WrapMode.Loop && s.wrapMode != WrapMode.ClampForever && s.time >= s.length)
+				if (s.wrapMode != WrapMode.Loop && s.time >= s.length)
 				{
 					s.enabled = false;
 					s.time = 0;

@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static int height = 800;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

@@ -33,8 +33,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return id; }
 
-		public override string ToString() { return name; }
-
 		public static Object Instantiate(Object original)
 		{
 			Transform t = original is Component ? ((Component)original).transform : ((GameObject)original).transform;
@@ -264,8 +262,8 @@ namespace UnityEngine
 
 		internal virtual void OnClone() { }
 
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public override string name { get { return gameObject.name; } }
+		public string tag { get { return gameObject.tag; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
@@ -274,12 +272,10 @@ namespace UnityEngine
 		public Camera camera { get { return gameObject.camera; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
-		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Light light { get { return gameObject.light; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 	}
 
 	public class Behaviour : Component

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public static float GetFloat(string key) { return GetFloat(key, 0); }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void DeleteAll() { Values.Clear(); }
@@ -117,7 +116,6 @@ namespace UnityEngine
 	{
 		public Texture texture;
 		public Rect pixelInset;
-		public Color color = Color.gray;
 	}
 
 	public class ParticleEmitter : Component
@@ -141,7 +139,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return left > 0; } }
 		public void Play() { left = clip == null ? 0 : loop ? float.MaxValue : clip.length; }
-		public void Stop() { left = 0; }
 		public void PlayOneShot(AudioClip oneShot) { left = Math.Max(left, oneShot == null ? 0 : oneShot.length); }
 		internal void Tick(float dt) { left -= dt; }
 	}
