@@ -50,9 +50,9 @@ public class PlayTests
 		Player.Tap(240, 490);
 		Assert.Equal(sweets + 2, SpawnedObjectManager.getPrizeList().Values.Count(go => go != null));
 
-		coins = CoinState.get();
+		int left = CoinState.get();
 		Player.Tap(10, 10);
-		Assert.Equal(coins, CoinState.get());
+		Assert.Equal(left, CoinState.get());
 	}
 
 	[Fact]
