@@ -183,7 +183,8 @@ public class GUIController : MonoBehaviour
 		DanceCollectionGauge.Value = KumaLvState.getAchievementRate();
 
 		mPlayerLevel = LvState.getLv();
-		TextCoinNum.Text = TextPlayerLevel.Text = "LV " + mPlayerLevel;
+		TextPlayerLevel.Text = "LV " + mPlayerLevel;
+		mCoinNum = -1;
 
 		mTopPanelCoinCount = CoinState.getAllowCoinNum();
 		bool active = false;
@@ -1229,7 +1230,7 @@ public class GUIController : MonoBehaviour
 			int val = LvState.getNowPoint() - LvState.getPrePoint();
 			int max = LvState.getNextPoint() - LvState.getPrePoint();
 			
-			float value = ((float)val / (float)max);
+			float value = max > 0 ? ((float)val / (float)max) : 1.0f;
 
 			if (GaugePlayerExp.Value != value)
 			{
@@ -1965,7 +1966,7 @@ public class GUIController : MonoBehaviour
 		onClickSound();
 		state = GUISTATE.COLLECTION;
 		MenuScrollList.touchScroll = true;
-		RenderSettings.ambientLight = new Color(196.0f, 196.0f, 196.0f, 255.0f);
+		RenderSettings.ambientLight = new Color(196.0f / 255.0f, 196.0f / 255.0f, 196.0f / 255.0f, 255.0f / 255.0f);
 		PrizeDetailPanel.GetComponent<UIPanel>().Dismiss();
 		this.PrizeDetailCamera.gameObject.SetActiveRecursively(false);
 	}

@@ -252,7 +252,7 @@ public class KumaCameraCtrl : MonoBehaviour {
 	
 	public void ExecFilterOpen()
 	{
-		if( !m_ScreenFilter.animation.IsPlaying("ScreenFilterOpen") ){
+		if( m_ScreenFilter.animation.IsPlaying("ScreenFilterOpen") ){
 			return;
 		}
 
@@ -495,7 +495,7 @@ public class KumaCameraCtrl : MonoBehaviour {
 
 	public void ExecFilterClose()
 	{
-		if( !m_ScreenFilter.animation.IsPlaying("ScreenFilterClose") ){
+		if( m_ScreenFilter.animation.IsPlaying("ScreenFilterClose") ){
 			return;
 		}
 

@@ -55,6 +55,10 @@ public static class LvState  {
 
 	public static float getLvPer ()
 	{
+		if( nextPoint <= prePoint )
+		{
+			return 1.0f;
+		}
 		float lvper = ((float)nowPoint - (float)prePoint) / ((float)nextPoint - (float)prePoint );
 		if( lvper < 0.0f )
 		{

@@ -32,10 +32,10 @@ public class Pusher : MonoBehaviour
 				if (m_Switch == true)
 				{
 					TimeSpan resTime = System.DateTime.Now - m_DateTime;
-					if (resTime.Seconds < 0){
+					if (resTime.TotalSeconds < 0){
 						m_DateTime = System.DateTime.Now;
 					}
-					if (resTime.Seconds >= 30.0f)
+					if (resTime.TotalSeconds >= 30.0f)
 					{
 						m_Switch = false;
 						PlayerPrefs.Save();
@@ -45,11 +45,11 @@ public class Pusher : MonoBehaviour
 				else
 				{
 					TimeSpan resTime = System.DateTime.Now - m_DateTime;
-					if (resTime.Seconds < 0){
+					if (resTime.TotalSeconds < 0){
 						
 						m_DateTime = System.DateTime.Now;
 					}
-					if (resTime.Seconds >= 30.0f)
+					if (resTime.TotalSeconds >= 30.0f)
 					{
 						m_Switch = true;
 						if (GameStateManager.getInstance().m_MainGameState.IsFever(false) == false)

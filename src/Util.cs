@@ -50,8 +50,8 @@ public static class Util{
 			
 			//確率のパーセントだけ足す
 			add += data[i];
-			if (add >= r) {
-				//引いた額が乱数がされた数以上になった場合，確定
+			if (add > r) {
+				//引いた額が乱数がされた数を超えた場合，確定
 				index = i;
 				break;
 			}

@@ -304,14 +304,14 @@ public class cMainGameState
 
 			if(m_ReviewFlag == true)
 			{
-				if((System.DateTime.Now - m_ReviewTime).Seconds >= 10){
+				if((System.DateTime.Now - m_ReviewTime).TotalSeconds >= 10){
 					m_ReviewFlag = false;
 					GoReview();
 				}
 			}
 			if(m_UraModeOpenFlag == true)
 			{
-				if((System.DateTime.Now - m_UraModeOpenTime).Seconds >= 5){
+				if((System.DateTime.Now - m_UraModeOpenTime).TotalSeconds >= 5){
 					m_UraModeOpenFlag = false;
 					ActivateUraMode();
 				}

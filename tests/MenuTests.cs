@@ -101,6 +101,7 @@ public class MenuTests
 		Assert.Equal(GUISTATE.COLLECTION, g.state);
 		Assert.False(g.PrizeDetailPanel.active);
 		Assert.False(g.PrizeDetailCamera.gameObject.active);
+		Assert.Equal(196.0f / 255.0f, RenderSettings.ambientLight.r, 3);
 	}
 
 	[Fact]

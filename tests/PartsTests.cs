@@ -106,6 +106,7 @@ public class PartsTests
 		for (int i = 0; i < 1000; i++) hits[Util.dice(new[] { 10, 90 })]++;
 		Assert.InRange(hits[0], 50, 170);
 		Assert.Equal(0, Util.dice(new[] { 5 }));
+		for (int i = 0; i < 100; i++) Assert.Equal(1, Util.dice(new[] { 0, 5 }));
 		Assert.Equal(2.0f, Util.GetFrameRate(1.0f / 30.0f), 3);
 		Assert.Equal("en_", Util.language());
 		Application.systemLanguage = SystemLanguage.Japanese;

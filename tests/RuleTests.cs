@@ -29,6 +29,9 @@ public class RuleTests
 		LvState.addNowPoint();
 		Assert.Equal(999, LvState.getLv());
 		Assert.Equal(9999999, LvState.getNowPoint());
+		Assert.Equal(1.0f, LvState.getLvPer());
+		Player.Run(Player.Step);
+		Assert.Equal(1.0f, Scene.gui.GaugePlayerExp.Value);
 	}
 
 	[Fact]
