@@ -1227,10 +1227,7 @@ public class GUIController : MonoBehaviour
 				TextPlayerExp.Text = exp + "/" + next;
 			}
 			
-			int val = LvState.getNowPoint() - LvState.getPrePoint();
-			int max = LvState.getNextPoint() - LvState.getPrePoint();
-			
-			float value = max > 0 ? ((float)val / (float)max) : 1.0f;
+			float value = LvState.getLvPer();
 
 			if (GaugePlayerExp.Value != value)
 			{
