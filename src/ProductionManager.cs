@@ -155,21 +155,21 @@ public class ProductionManager : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(vx, vy - btnSize * 3, btnSize, btnSize), "ALL P" ) )
 		{
-			for (int i = 0; i < 60; ++i)
+			for (int i = 0; i < SweetsState.MAX_SWEETS_NUM; ++i)
 			{
 				SweetsState.addSweetsNum(i, 1);
 			}
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy, btnSize, btnSize), "FCANDY" ) )
 		{
-			for (int j = 0; j < 60; ++j)
+			for (int i = 0; i < 60; ++i)
 			{
 				PurchasedItemState.addFeverCandyNum(1);
 			}
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 1, btnSize, btnSize), "RESET" ) )
 		{
-			for (int l = 0; l < 60; ++l)
+			for (int i = 0; i < 60; ++i)
 			{
 				PlayerPrefs.DeleteAll(); //For TEST
 				Application.Quit();
@@ -177,28 +177,28 @@ public class ProductionManager : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 2, btnSize, btnSize), "SP FR" ) )
 		{
-			for (int k = 0; k < 60; ++k)
+			for (int i = 0; i < 60; ++i)
 			{
 				GameObject.Find("ItemShop").GetComponent<ItemShop>().buyItem("jp.brarovik.dance.spfr");
 			}
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 3, btnSize, btnSize), "SP FL" ) )
 		{
-			for (int l = 0; l < 60; ++l)
+			for (int i = 0; i < 60; ++i)
 			{
 				GameObject.Find("ItemShop").GetComponent<ItemShop>().buyItem("jp.brarovik.dance.spfl");
 			}
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 4, btnSize, btnSize), "SP BR" ) )
 		{
-			for (int m = 0; m < 60; ++m)
+			for (int i = 0; i < 60; ++i)
 			{
 				GameObject.Find("ItemShop").GetComponent<ItemShop>().buyItem("jp.brarovik.dance.spbr");
 			}
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 5, btnSize, btnSize), "SP BL" ) )
 		{
-			for (int n = 0; n < 60; ++n)
+			for (int i = 0; i < 60; ++i)
 			{
 				GameObject.Find("ItemShop").GetComponent<ItemShop>().buyItem("jp.brarovik.dance.spbl");
 			}
@@ -219,21 +219,21 @@ public class ProductionManager : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 6, btnSize, btnSize), "URA S" ) )
 		{
-			PlayerPrefs.SetInt((Property.SaveVersion() + "point" ), 141130);
-			PlayerPrefs.SetInt((Property.SaveVersion() + "lv" ), 419);
-			for (int num = 0; num < 60; ++num)
+			PlayerPrefs.SetInt(Property.SaveVersion() + "point", 141130);
+			PlayerPrefs.SetInt(Property.SaveVersion() + "lv", 419);
+			for (int i = 0; i < SweetsState.MAX_SWEETS_NUM; ++i)
 			{
-				SweetsState.addSweetsNum(num, 1);
+				SweetsState.addSweetsNum(i, 1);
 			}
 			PlayerPrefs.Save();
 		}
 		if (GUI.Button(new Rect(vx - btnSize, vy - btnSize * 7, btnSize, btnSize), "URA F" ) )
 		{
-			PlayerPrefs.SetInt((Property.SaveVersion() + "point" ), 328330);
-			PlayerPrefs.SetInt((Property.SaveVersion() + "lv" ), 599);
-			for (int num2 = 0; num2 < 60; ++num2)
+			PlayerPrefs.SetInt(Property.SaveVersion() + "point", 328330);
+			PlayerPrefs.SetInt(Property.SaveVersion() + "lv", 599);
+			for (int i = 0; i < SweetsState.MAX_SWEETS_NUM; ++i)
 			{
-				SweetsState.addSweetsNum(num2, 1);
+				SweetsState.addSweetsNum(i, 1);
 			}
 			PlayerPrefs.Save();
 		}
@@ -441,7 +441,7 @@ public class ProductionManager : MonoBehaviour
 			m_ParticleEruption.transform.position = pos;
 			m_ParticleEruption.particleEmitter.Emit();
 		}
-		if( PlayerPrefs.GetInt((Property.SaveVersion() + "SOUND_VIBE_MUTE" ), 0) == 0 ){
+		if( PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_VIBE_MUTE", 0) == 0 ){
 			Handheld.Vibrate();
 		}
 	}
