@@ -1129,7 +1129,7 @@ public class GUIController : MonoBehaviour
 				Instantiate(SoundNewDance);
 				if (LvState.getUraModeLv(LvState.getLv()) == 9)
 				{
-					MessageItems[16].GetComponent<MessageBg>().Show();
+					MessageItems[(int)MESSAGETYPE.URAMODELVMAX].GetComponent<MessageBg>().Show();
 				}
 				else
 				{

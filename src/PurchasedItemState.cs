@@ -3,7 +3,7 @@ using UnityEngine;
 public static class PurchasedItemState
 {
 	private static int	feverCandyNum = 0;
-	private static int[] unlockedSpeaker = new int[4];
+	private static int[] unlockedSpeaker = new int[MAX_SPEAKER];
     /* スピーカーの配置 
        --------
       |0  | 1 |  

@@ -38,8 +38,8 @@ public class SoundManager : MonoBehaviour {
 			BGMKind = -1;
 		}
 		
-		if(kind == 0){
-			BGMKind = 0;
+		if(kind == (int)BGM.FEVER){
+			BGMKind = (int)BGM.FEVER;
 			int b = PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_BGM_MUTE",0);
 			
 			if( b == 0){
@@ -47,8 +47,8 @@ public class SoundManager : MonoBehaviour {
 				}
 				
 		}
-		if(kind == 1){
-			BGMKind = 1;
+		if(kind == (int)BGM.HOME){
+			BGMKind = (int)BGM.HOME;
 			int b = PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_BGM_MUTE",0);
 			
 			if( b == 0){
@@ -70,13 +70,13 @@ public class SoundManager : MonoBehaviour {
 		}
 		
 		StopBGM();
-		if(BGMKind == 0){
+		if(BGMKind == (int)BGM.FEVER){
 			int b = PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_BGM_MUTE",0);
 			if( b == 0){
 				NowBGM = (GameObject)Instantiate(g_BGMFever);
 			}
 		}
-		if(BGMKind == 1){
+		if(BGMKind == (int)BGM.HOME){
 			int b = PlayerPrefs.GetInt(Property.SaveVersion() + "SOUND_BGM_MUTE",0);
 			if( b == 0){
 				NowBGM = (GameObject)Instantiate(g_BGMTuiDawn);

@@ -13,10 +13,10 @@ public static class Util{
 		return g;
 	}
 	static public float fixRate() {
-		if (Screen.width > 480) {
+		if (Screen.width > ResolutionAdjustment.WIDTH) {
 			return 1.0f;
 		}
-		return ((float)Screen.width / 480f);
+		return (Screen.width / ResolutionAdjustment.WIDTH);
 	}
 	//対象言語なら""、それ以外は"en_"を返す
 	static public string language() {

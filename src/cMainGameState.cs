@@ -338,7 +338,7 @@ public class cMainGameState
 				m_SpeakerCtrl.HideSpeaker();
 				m_KumaCameraCtrl.ReqStart( 0 );	//　カメラ変更
 				m_ProductionManager.ReqStart( ProductionManager.STATE.FEVER01 );	//　演出
-				m_SoundMan.PlayBGM(0);
+				m_SoundMan.PlayBGM((int)SoundManager.BGM.FEVER);
 					return true;
 			}
 			return false;
@@ -390,7 +390,7 @@ public class cMainGameState
 				m_SpeakerCtrl.ShowSpeaker();
 				m_EndingSpawn = 0.0f;
 				GUIController.ShowFaceGUI();
-				m_SoundMan.PlayBGM(1);
+				m_SoundMan.PlayBGM((int)SoundManager.BGM.HOME);
 				SetState( STATE.NORMAL );	//　ステート移行 
 				Physics.gravity = new Vector3(0.0f,-15.81f,0.0f);
 
@@ -459,7 +459,7 @@ public class cMainGameState
 				}
 				m_EndingSpawn = 0.0f;
 				++m_EndingPrizeIndex;
-				if( m_EndingPrizeIndex == 60 )
+				if( m_EndingPrizeIndex == SweetsState.MAX_SWEETS_NUM )
 				{
 					m_EndingPrizeIndex = 0; 
 				}
@@ -550,7 +550,7 @@ public class cMainGameState
 			//　クマが踊りモードに入ったら・・・
 			if( m_KumaCameraCtrl.ReqStart( 0 ) == false )    return;	//　カメラ変更
 			if( m_ProductionManager.ReqStart( ProductionManager.STATE.FEVER01 ) == false )    return;	//　演出
-			m_SoundMan.PlayBGM(0);
+			m_SoundMan.PlayBGM((int)SoundManager.BGM.FEVER);
 			m_SpeakerCtrl.AnimateSpeaker(true);
 
 			SetState( STATE.FEVER_PRODUCT );
