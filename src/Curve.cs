@@ -9,7 +9,7 @@ public static class Curve {
 		Vector3 result = Vector3.zero;
 		int degree = pt.Length - 1;
 		for (int i = 0; i < pt.Length; i++) {
-			result += pt[i] * combi(degree, i) * Mathf.Pow(t, (float)i) * Mathf.Pow(1f - t, (float)degree - (float)i);
+			result += pt[i] * combi(degree, i) * Mathf.Pow(t, i) * Mathf.Pow(1f - t, degree - i);
 		}
 		return result;
 	}

@@ -468,7 +468,7 @@ public class GUIController : MonoBehaviour
 		// ダンスコレクション
 		GameObject danceHeader = (GameObject)Instantiate(DanceHeaderPrefab);
 		KumaLvState.updateKumaLv();
-		mDancePercent = danceHeader.GetComponentInChildren<SpriteText>() as SpriteText;
+		mDancePercent = danceHeader.GetComponentInChildren<SpriteText>();
 		mDancePercent.Text = (KumaLvState.getAchievementRate() * 100).ToString("f1")+"%";
 		MenuScrollList.AddItem(danceHeader);
 
@@ -502,7 +502,7 @@ public class GUIController : MonoBehaviour
 
 		// 景品コレクション
 		GameObject prizeHeader = (GameObject)Instantiate(PrizeHeaderPrefab);
-		mPrizePercent = prizeHeader.GetComponentInChildren<SpriteText>() as SpriteText;
+		mPrizePercent = prizeHeader.GetComponentInChildren<SpriteText>();
 		mPrizePercent.Text = (SweetsState.getAchievementRate() * 100).ToString("f1")+"%";
 		MenuScrollList.AddItem(prizeHeader);
 		int btnIndex2 = 0;
@@ -620,7 +620,7 @@ public class GUIController : MonoBehaviour
 			MenuScrollList.InsertItem(prefab.GetComponent<UIListItemContainer>(), 0);
 			
 			GameObject uraHeader = (GameObject)Instantiate(UraHeaderPrefab);
-			mUraDanceLvText = uraHeader.GetComponentInChildren<SpriteText>() as SpriteText;
+			mUraDanceLvText = uraHeader.GetComponentInChildren<SpriteText>();
 			mUraDanceLvText.Text = "Lv " + (LvState.getUraModeLv(LvState.getLv()) + 1);
 			MenuScrollList.InsertItem(uraHeader.GetComponentInChildren<UIListItem>(), 0);
 			isUraModeCreated = true;
@@ -712,7 +712,7 @@ public class GUIController : MonoBehaviour
 			if (KumaLvState.getAchievementRate() == 1.0f && SweetsState.getAchievementRate() == 1.0f)
 			{
 				GameObject prefab = (GameObject)Instantiate(EndingPrefab);
-				UIButton button = prefab.transform.Find("EndingButton").GetComponentInChildren<UIListItem>() as UIButton;
+				UIButton button = prefab.transform.Find("EndingButton").GetComponentInChildren<UIListItem>();
 				string funcName = LvState.isUraModeCompleted() ? "onPressStartUraEnding" : "onPressStartEnding";
 				button.methodToInvoke = funcName;
 				button.scriptWithMethodToInvoke = this;

@@ -131,8 +131,7 @@ public class KumaCameraCtrl : MonoBehaviour {
 
 	Quaternion GetKumaRotation()
 	{
-		Quaternion rotation = m_KumaSkin.bones[6].rotation;
-		return rotation;
+		return m_KumaSkin.bones[6].rotation;
 	}
 	
 	// Update is called once per frame

@@ -141,8 +141,7 @@ public static class Native
 		AndroidJavaClass helperClass = new AndroidJavaClass (Property.BundleIdentifier + ".AppHelper");
 		if (helperClass != null)
 		{
-			int resInt = helperClass.CallStatic<int>("getSoundResume");
-			return resInt;
+			return helperClass.CallStatic<int>("getSoundResume");
 		}
 		return 0;
 	}

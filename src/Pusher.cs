@@ -15,7 +15,7 @@ public class Pusher : MonoBehaviour
 
 	void Update () {
 		float nowTime = 0.0f;
-		AnimationState anim = base.animation ["DancePusher"];
+		AnimationState anim = animation ["DancePusher"];
 		if (anim == null)
 		{
 			return;

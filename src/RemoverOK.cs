@@ -64,7 +64,7 @@ public class RemoverOK : MonoBehaviour {
 				return;
 			}
 			tag = other.transform.parent.tag;
-			float scaleY = other.transform.parent.transform.localScale.y;
+			float scaleY = other.transform.parent.localScale.y;
 			switch (tag){
 			case "coin":
 			case "coinLong":
@@ -91,9 +91,9 @@ public class RemoverOK : MonoBehaviour {
 			case "coinFever":
 				addCoinNum ++;
 				if(Property.combo){
-					GameStateManager.getInstance().SetFeverCoin(other.transform.parent.transform.position,true);
+					GameStateManager.getInstance().SetFeverCoin(other.transform.parent.position,true);
 				}else{
-					GameStateManager.getInstance().SetFeverCoin(other.transform.parent.transform.position,false);
+					GameStateManager.getInstance().SetFeverCoin(other.transform.parent.position,false);
 				}
 				break;
 			case "coinBlue":

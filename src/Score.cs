@@ -81,7 +81,7 @@ public class Score : MonoBehaviour {
 			//The alignment
 			int xPos = this.fontStartX - ( (displayScore.Length*fontWidthSize) );
 			guiText.pixelOffset = new Vector2 (xPos, Screen.height - 39-offset + this.fontStartY);
-			guiText.text = "" + displayScore;
+			guiText.text = displayScore;
 
 			if (countCount == 0) {
 				noCoin.gameObject.guiTexture.pixelInset = new Rect(80-offset, Screen.height-80-156-offset, 270, 156);

@@ -104,39 +104,39 @@ public class Spawner : MonoBehaviour {
 		RaycastHit rhit = new RaycastHit();
 		int layerMask = 1 << 8;
 		if (Physics.Raycast (ray, out rhit, 100.0f, layerMask)
-		    && rhit.transform.transform.gameObject.tag == "spawnerPoint") {
+		    && rhit.transform.gameObject.tag == "spawnerPoint") {
 			if (TutTouch != null) {
 				TutTouch.SetActiveRecursively(false);
 			}
 			//Put out the spawner
 			Vector3 point = rhit.point;
-			if (rhit.transform.transform.gameObject.name == "SpawnerPointBase") {
+			if (rhit.transform.gameObject.name == "SpawnerPointBase") {
 				throwing = true;
 				offset += BaseRayOffSet;
 			}
-			else if (rhit.transform.transform.gameObject.name == "SpawnerPointLeft") {
+			else if (rhit.transform.gameObject.name == "SpawnerPointLeft") {
 				throwing = true;
 				point.x = -4.0f;
 				rhit.point = point;
 				offset += BaseRayOffSet;
 			}
-			else if (rhit.transform.transform.gameObject.name == "SpawnerPointRight") {
+			else if (rhit.transform.gameObject.name == "SpawnerPointRight") {
 				throwing = true;
 				point.x = 4.0f;
 				rhit.point = point;
 				offset += BaseRayOffSet;
 			}
-			else if (rhit.transform.transform.gameObject.name == "SpawnerPointTop") {
+			else if (rhit.transform.gameObject.name == "SpawnerPointTop") {
 				throwing = true;
 				offset += TopRayOffSet;
 			}
-			else if (rhit.transform.transform.gameObject.name == "SpawnerPointTopLeft") {
+			else if (rhit.transform.gameObject.name == "SpawnerPointTopLeft") {
 				throwing = true;
 				point.x = -4.0f;
 				rhit.point = point;
 				offset += TopRayOffSet;
 			}
-			else if (rhit.transform.transform.gameObject.name == "SpawnerPointTopRight") {
+			else if (rhit.transform.gameObject.name == "SpawnerPointTopRight") {
 				throwing = true;
 				point.x = 4.0f;
 				rhit.point = point;

@@ -6,8 +6,7 @@ public static class Util{
 		GameObject g = new GameObject();
 		g.transform.position = new Vector3(0,0,z);
 		g.transform.localScale = new Vector3(0,0,0);
-		GUITexture tex = new GUITexture();
-		g.gameObject.AddComponent(tex.GetType());
+		g.gameObject.AddComponent(typeof(GUITexture));
 		g.guiTexture.texture = (Texture2D) Resources.Load(name);
 		g.gameObject.guiTexture.pixelInset = new Rect(10000,10000,128,128);
 		return g;

@@ -352,9 +352,7 @@ public class cMainGameState
 				m_EndingCameraTime = 2.0f;
 			}
 			Vector3 rotation = Vector3.Lerp(m_GameCamera.transform.localRotation.eulerAngles, m_EndingCameraRotation, m_EndingCameraTime / 2.0f );
-			Quaternion quaternion;
-			quaternion = Quaternion.Euler( rotation );
-			m_MainCamera.transform.localRotation = quaternion;
+			m_MainCamera.transform.localRotation = Quaternion.Euler( rotation );
 			m_MainCamera.transform.localPosition = Vector3.Lerp(m_GameCamera.transform.localPosition, m_EndingCameraPosition, m_EndingCameraTime / 2.0f );
 			if( m_EndingCameraTime >= 2.0f )
 			{
@@ -376,9 +374,7 @@ public class cMainGameState
 				m_EndingCameraTime = 0.0f;
 			}
 			Vector3 rotation = Vector3.Lerp(m_GameCamera.transform.localRotation.eulerAngles, m_EndingCameraRotation, m_EndingCameraTime / 2.0f );
-			Quaternion quaternion;
-			quaternion = Quaternion.Euler( rotation );
-			m_MainCamera.transform.localRotation = quaternion;
+			m_MainCamera.transform.localRotation = Quaternion.Euler( rotation );
 			m_MainCamera.transform.localPosition = Vector3.Lerp(m_GameCamera.transform.localPosition, m_EndingCameraPosition, m_EndingCameraTime / 2.0f );
 			if( m_EndingCameraTime <= 0.0f )
 			{
@@ -639,9 +635,7 @@ public class cMainGameState
 				m_PreViewCameraTime = 1.0f;
 			}
 			Vector3 rotation = Vector3.Lerp(m_GameCamera.transform.localRotation.eulerAngles, m_PreViewCamera.transform.rotation.eulerAngles, m_PreViewCameraTime );
-			Quaternion quaternion;
-			quaternion = Quaternion.Euler( rotation );
-			m_MainCamera.transform.localRotation = quaternion;
+			m_MainCamera.transform.localRotation = Quaternion.Euler( rotation );
 			m_MainCamera.transform.localPosition = Vector3.Slerp(m_GameCamera.transform.localPosition, m_PreViewCamera.transform.position, m_PreViewCameraTime );
 			if( m_PreViewCameraTime >= 1.0f )
 			{
@@ -672,9 +666,7 @@ public class cMainGameState
 				m_PreViewCameraTime = 0.0f;
 			}
 			Vector3 rotation = Vector3.Lerp(m_GameCamera.transform.localRotation.eulerAngles, m_PreViewCamera.transform.rotation.eulerAngles, m_PreViewCameraTime );
-			Quaternion quaternion;
-			quaternion = Quaternion.Euler( rotation );
-			m_MainCamera.transform.localRotation = quaternion;
+			m_MainCamera.transform.localRotation = Quaternion.Euler( rotation );
 			m_MainCamera.transform.localPosition = Vector3.Slerp(m_GameCamera.transform.localPosition, m_PreViewCamera.transform.position, m_PreViewCameraTime );
 			if( m_PreViewCameraTime <= 0.0f )
 			{
