@@ -1239,19 +1239,19 @@ public class GUIController : MonoBehaviour
 
 	public static void SetMessage(MESSAGETYPE message)
 	{
-		GUIMessage gUIMessage = new GUIMessage();
-		gUIMessage.MessageId = message;
+		GUIMessage guiMessage = new GUIMessage();
+		guiMessage.MessageId = message;
 
-		sInstance.mMessageList.Push(gUIMessage);
+		sInstance.mMessageList.Push(guiMessage);
 	}
 
 	public static void SetPrizeMessage(int PrizeID)
 	{
-		GUIMessage gUIMessage = new GUIMessage();
-		gUIMessage.MessageId = MESSAGETYPE.PRIZEGET;
-		gUIMessage.AttributeId = PrizeID;
+		GUIMessage guiMessage = new GUIMessage();
+		guiMessage.MessageId = MESSAGETYPE.PRIZEGET;
+		guiMessage.AttributeId = PrizeID;
 
-		sInstance.mMessageList.Push(gUIMessage);
+		sInstance.mMessageList.Push(guiMessage);
 	}
 
 	public static void SetMessageCoin(int num)
@@ -1450,9 +1450,9 @@ public class GUIController : MonoBehaviour
 			prizeName = ParamEditor.PrizeList[PrizeID].PrizeName;
 		}
 
-		SpriteText prizeTextEn = PrizeMessageText.GetComponent<SpriteText>();
-		prizeTextEn.Text = prizeName;
-		prizeTextEn.CharacterSpacing = 0.82f;
+		SpriteText prizeText = PrizeMessageText.GetComponent<SpriteText>();
+		prizeText.Text = prizeName;
+		prizeText.CharacterSpacing = 0.82f;
 		
 		GameObject image = PrizeMessage.transform.Find("PrizeImage").gameObject;
 		

@@ -186,7 +186,7 @@ public class KumaCameraCtrl : MonoBehaviour {
 			 m_Position = FeverPos;
 		}
 
-		Vector2 scale = ResolutionAdjustment.GetScreenRate2();
+		Vector2 scale = ResolutionAdjustment.GetAspectRate();
 
 		m_Scale.x = KumaWidth  * scale.x;
 		m_Scale.y = KumaHeight * scale.y;

@@ -7,8 +7,8 @@ public class KumaCheck : MonoBehaviour {
 	}
 	
 	void Update () {
-		Vector3 enemy = Vector3.zero;//原点の座標
-		Vector3 hantei = enemy - this.gameObject.transform.position;//原点-Kumaの座標
+		Vector3 origin = Vector3.zero;//原点の座標
+		Vector3 hantei = origin - this.gameObject.transform.position;//原点-Kumaの座標
 		
 		if(hantei.sqrMagnitude > 25f * 25f){//原点から25より離れたら
 			KumaActionManager kuma = GameObject.Find("KumaAction").GetComponent<KumaActionManager>();

@@ -128,11 +128,11 @@ public static class LvState  {
 				post_full = HungryState.getHungryMax();
 				if( pre_full < post_full )
 				{
-					float jyuryouMag;
-					float AfterCoin;
-					jyuryouMag = post_full / pre_full;
-					AfterCoin = HungryState.getHungryPoint();
-					HungryState.addHungryPoint( AfterCoin*jyuryouMag - AfterCoin );
+					float fullMag;
+					float hungryPoint;
+					fullMag = post_full / pre_full;
+					hungryPoint = HungryState.getHungryPoint();
+					HungryState.addHungryPoint( hungryPoint*fullMag - hungryPoint );
 				}
 
 				// ＬＶが上がった時点で裏の等級の上昇を検出

@@ -34,7 +34,7 @@ public class ResolutionAdjustment {
 	/// <summary>
 	/// Aspect ratio of the shorter side to the longer side.
 	/// </summary>
-	private static Vector2 mTest = new Vector2(1.0f, 1.0f);
+	private static Vector2 mAspectRate = new Vector2(1.0f, 1.0f);
 
 	/// <summary>
 	/// Calculated compensation ratio of the resolution.
@@ -57,11 +57,11 @@ public class ResolutionAdjustment {
 		}
 		
 		if (Screen.width > Screen.height) {
-			mTest.x = (float)Screen.height / (float)Screen.width;
-			mTest.y = 1.0f;
+			mAspectRate.x = (float)Screen.height / (float)Screen.width;
+			mAspectRate.y = 1.0f;
 		} else {
-			mTest.x = 1.0f;
-			mTest.y = (float)Screen.width / (float)Screen.height;
+			mAspectRate.x = 1.0f;
+			mAspectRate.y = (float)Screen.width / (float)Screen.height;
 		}
 		
 		//Calculate the compensation ratio Reverse
@@ -79,8 +79,8 @@ public class ResolutionAdjustment {
 		return mAdjustmentRate;	
 	}
 	
-	public static Vector2 GetScreenRate2() {
-		return mTest;
+	public static Vector2 GetAspectRate() {
+		return mAspectRate;
 	}
 	
 	public static float GetScreenRateFloat() {

@@ -41,9 +41,9 @@ public class Score : MonoBehaviour {
 	void Start () {
 	}
 
-	private void fixFontSize(int countCount){
+	private void fixFontSize(int coinCount){
 		if (!this.isFontSizeSmall) {
-			if(countCount > 9999){
+			if(coinCount > 9999){
 				this.isFontSizeSmall = true;
 				guiText.font=smallFont;
 				guiText.material = smallFontMaterial;
@@ -53,7 +53,7 @@ public class Score : MonoBehaviour {
 			}
 		}
 		else{
-			if(countCount <= 9999){
+			if(coinCount <= 9999){
 				this.isFontSizeSmall = false;
 				guiText.font=this.normalFont;
 				guiText.material = normalFontMaterial;
@@ -74,16 +74,16 @@ public class Score : MonoBehaviour {
 			coin.gameObject.guiTexture.pixelInset = new Rect(0-offset, Screen.height-122-offset, 122, 122);
 
 			//The display of the text
-			int countCount = CoinState.get();
+			int coinCount = CoinState.get();
 			//font size fix
-			fixFontSize(countCount);
-			string displayScore = "" + countCount;
+			fixFontSize(coinCount);
+			string displayScore = "" + coinCount;
 			//The alignment
 			int xPos = this.fontStartX - ( (displayScore.Length*fontWidthSize) );
 			guiText.pixelOffset = new Vector2 (xPos, Screen.height - 39-offset + this.fontStartY);
 			guiText.text = displayScore;
 
-			if (countCount == 0) {
+			if (coinCount == 0) {
 				noCoin.gameObject.guiTexture.pixelInset = new Rect(80-offset, Screen.height-80-156-offset, 270, 156);
 			} else {
 				noCoin.gameObject.guiTexture.pixelInset = new Rect(-10000, -10000, 270, 156);

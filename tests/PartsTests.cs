@@ -120,10 +120,10 @@ public class PartsTests
 		Assert.Equal(new Vector2(0.5f, 1.0f), ResolutionAdjustment.GetScreenRate());
 		Assert.Equal(new Vector2(120, 80), ResolutionAdjustment.Convert(new Vector2(240, 80)));
 		Assert.Equal(new Vector2(480, 80), ResolutionAdjustment.Reverse(new Vector2(240, 80)));
-		Assert.Equal(0.3f, ResolutionAdjustment.GetScreenRate2().y, 3);
+		Assert.Equal(0.3f, ResolutionAdjustment.GetAspectRate().y, 3);
 		Player.Run(Player.Step);
 		ResolutionAdjustment.CalculateScreenRate();
-		Assert.Equal(0.6f, ResolutionAdjustment.GetScreenRate2().y, 3);
+		Assert.Equal(0.6f, ResolutionAdjustment.GetAspectRate().y, 3);
 		Util.logger("nothing is logged in the release build");
 		Assert.False(System.IO.File.Exists(Property.logfile));
 	}
