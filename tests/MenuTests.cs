@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 17: the collection, dance preview, prize detail, help, options, shop, fever candy, ending and ura mode.
+// The menus: the collection, dance preview, prize detail, help, options, shop, fever candy, ending and ura mode.
 public class MenuTests
 {
 	static void Collected(int from, int to)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 22: sound, the legacy HUD texts, the Android side, debug, and the library calls.
+// The parts: sound, the legacy HUD texts, the Android side, debug, and the library calls.
 public class PartsTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 8: the start, throwing, winning coins and sweets, the removers, levels, hunger and the fever.
+// Play: the start, throwing, winning coins and sweets, the removers, levels, hunger and the fever.
 public class PlayTests
 {
 	static int LiveCoins() { return SpawnedObjectManager.getCoinList().Values.Count(go => go != null); }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on: the level table, the coin allowance and free coins, hunger, the bear's level and dances,
+// The rules that play rests on: the level table, the coin allowance and free coins, hunger, the bear's level and dances,
 // sweets and their bonuses, the game state and touches.
 public class RuleTests
 {
